@@ -19,17 +19,19 @@ namespace PdfiumViewer
     public class PdfDocument : IDisposable
     {
         private readonly string path;
+        private double scale = 1.0;
+        private IDocReader reader;
 
         private PdfDocument(string path)
         {
             this.path = path;
-            using (var reader = DocLib.Instance.GetDocReader(path, new PageDimensions(1.0)))
-            {
-                PageCount = reader.GetPageCount();
-            }
+            reader = DocLib.Instance.GetDocReader(path, new PageDimensions(scale));
         }
 
-        public int PageCount { get; private set; }
+        public int PageCount
+        {
+            get { return reader.GetPageCount(); }
+        }
 
         public static PdfDocument Load(string path)
         {
@@ -39,7 +41,14 @@ namespace PdfiumViewer
         // PDF pages are measured in points, 72 to the inch, so a page renders at dpi / 72 times its size.
         public Image Render(int page, float dpiX, float dpiY, PdfRenderFlags flags)
         {
-            using (var reader = DocLib.Instance.GetDocReader(path, new PageDimensions((double)dpiX / 72)))
+            // The reader is opened again only when the scale changes, not for every page.
+            double wanted = (double)dpiX / 72;
+            if (wanted != scale)
+            {
+                reader.Dispose();
+                scale = wanted;
+                reader = DocLib.Instance.GetDocReader(path, new PageDimensions(scale));
+            }
             using (var pageReader = reader.GetPageReader(page))
             {
                 int width = pageReader.GetPageWidth();
@@ -58,6 +67,7 @@ namespace PdfiumViewer
 
         public void Dispose()
         {
+            reader.Dispose();
         }
     }
 }
