@@ -58,16 +58,18 @@ namespace PDF2Image4
                                 ImageCodecInfo jpegEncoder = ImageCodecInfo.GetImageEncoders().First(c => c.FormatID == ImageFormat.Jpeg.Guid);
 
                                 //パラメータオブジェクトの生成
-                                EncoderParameters encoderParams = new EncoderParameters(1);
+                                using (EncoderParameters encoderParams = new EncoderParameters(1))
+                                {
 
-                                //パラメータオブジェクトの生成
-                                //品質：100
-                                encoderParams.Param[0] = new EncoderParameter(System.Drawing.Imaging.Encoder.Quality, 100L);
+                                    //パラメータオブジェクトの生成
+                                    //品質：100
+                                    encoderParams.Param[0] = new EncoderParameter(System.Drawing.Imaging.Encoder.Quality, 100L);
 
-                                // Output name is the full PDF path plus the zero-based page index,
-                                // e.g. "a.pdf" page 2 becomes "a.pdf2.jpg", saved beside the
-                                // source; an existing file of that name is overwritten.
-                                file.Save(line + i.ToString() + ".jpg", jpegEncoder, encoderParams );
+                                    // Output name is the full PDF path plus the zero-based page index,
+                                    // e.g. "a.pdf" page 2 becomes "a.pdf2.jpg", saved beside the
+                                    // source; an existing file of that name is overwritten.
+                                    file.Save(line + i.ToString() + ".jpg", jpegEncoder, encoderParams );
+                                }
 
                             }
                         }
